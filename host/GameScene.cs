@@ -61,10 +61,13 @@ public class GameScene {
         GameObject o = visual(name, parent, x, y, 4, new Color(1, 1, 1), UILayer);
         menuItemGrow item = o.AddComponent<menuItemGrow>();
         item.crucifixScript = crucifix;
-        if (onClick != null) {
-            menuFunctions functions = o.AddComponent<menuFunctions>();
-            gazeTarget(o, item.lookingAt, item.noLongerLookingAt, () => { item.triggered(); onClick(functions); });
-        }
+        menuFunctions functions = onClick == null ? null : o.AddComponent<menuFunctions>();
+        gazeTarget(o, item.lookingAt, item.noLongerLookingAt, () => {
+            item.triggered();
+            if (functions != null) {
+                onClick(functions);
+            }
+        });
         return item;
     }
 
