@@ -149,7 +149,6 @@ namespace UnityEngine {
 
     public class Renderer : Component {
         Material instance;
-        public bool enabled = true;
 
         /// <summary>This renderer's own material.</summary>
         public Material material {

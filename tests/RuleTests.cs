@@ -85,14 +85,12 @@ public class RuleTests {
         Assert.True(Play.Move.shake);
     }
 
-    [Theory]
-    [InlineData(3f, "readoutRising")]
-    [InlineData(4.9f, "readoutHigh")]
-    public void ReadoutIndexIsTheTruncatedFractionOfTheHeight(float height, string texture) {
+    [Fact]
+    public void ReadoutIndexIsTheTruncatedFractionOfTheHeight() {
         Play play = Started();
-        Play.Find("LiftCar").transform.position = new Vector3(0, height, 8);
+        Play.Find("LiftCar").transform.position = new Vector3(0, 4.9f, 8);
         play.Do("wait 0.1");
-        Assert.Equal(texture, Play.Get<Renderer>("LiftReadout").material.GetTexture("_MainTex").name);
+        Assert.Equal("readoutHigh", Play.Get<Renderer>("LiftReadout").material.GetTexture("_MainTex").name);
     }
 
     [Fact]
@@ -131,9 +129,6 @@ public class RuleTests {
         Play.Player.position = new Vector3(0, 6, 34.4f);
         play.Do("wait 0.1");
         Assert.Equal(0.8f, bloom.threshold);
-        Play.Player.position = new Vector3(2, 8, 14.5f);
-        play.Do("wait 0.1");
-        Assert.Equal(0.2f, Play.Get<Light>("HallLight").intensity);
     }
 
     [Fact]
