@@ -126,7 +126,7 @@ public class GameHost {
             return "error: nothing clickable is gazed at";
         }
         fire(gazed, EventTriggerType.PointerClick);
-        return "clicked " + gazed.name;
+        return "clicked " + gazed.name + (hasQuit ? "; the game quit" : "");
     }
 
     /// <summary>The player's collider enters or leaves that trigger.</summary>
