@@ -382,6 +382,7 @@ public class generalScript : MonoBehaviour {
 
                     gameMusic.Play();
                     startMusic.Stop();
+                    menuAmbience.Stop();
                     timer = 0.0f;
                     playerMoveScript.autoWalk = false;
 

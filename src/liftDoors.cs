@@ -51,8 +51,8 @@ public class liftDoors : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// The flag is consumed here so each request toggles the door once; whether it opens or
-		// closes depends on doorOpen at that moment.
+		// The flag is consumed here so each request toggles the door once: a resting door opens
+		// or closes by doorOpen, and a moving door turns back.
 		if(triggerDoor)
         {
             if (liftDownLightScript != null)
@@ -60,7 +60,8 @@ public class liftDoors : MonoBehaviour {
                 liftDownLightScript.lit = false;
             }
             triggerDoor = false;
-            if(doorOpen)
+            StopAllCoroutines();
+            if(doorOpen != moving)
             {
                 moving = true;
                 StartCoroutine(closeDoors());

@@ -81,6 +81,7 @@ public class liftMove : MonoBehaviour {
 
     public void resetScript()
     {
+        StopAllCoroutines();
         triggerMove = false;
         atFloor = true;
         moving = false;
@@ -106,10 +107,10 @@ public class liftMove : MonoBehaviour {
                 currentPos.y += Time.deltaTime * liftSpeed;
                 playerPos.y += Time.deltaTime * liftSpeed;
 
-                // The divisor is upperFloorHeight - musicMaxHeight - groundHeight. With defaults 5
-                // - 10 - 0 it is negative, so Clamp01 keeps the result at 0 once the lift rises.
-                generalScript.mixMusic("liftTravelVolume", liftMusicIncreaseCurve.Evaluate(Mathf.Clamp01((currentPos.y - (groundHeight)) / (upperFloorHeight - musicMaxHeight - groundHeight))));
-                generalScript.mixMusic("liftTravelVoxVolume", liftMusicIncreaseCurve.Evaluate(Mathf.Clamp01((currentPos.y - voxStartFadeHeight) / (upperFloorHeight - musicMaxHeight - groundHeight))));
+                // The divisor is musicMaxHeight - groundHeight, so the music reaches the curve's
+                // end at musicMaxHeight; the vox starts rising at voxStartFadeHeight.
+                generalScript.mixMusic("liftTravelVolume", liftMusicIncreaseCurve.Evaluate(Mathf.Clamp01((currentPos.y - (groundHeight)) / (musicMaxHeight - groundHeight))));
+                generalScript.mixMusic("liftTravelVoxVolume", liftMusicIncreaseCurve.Evaluate(Mathf.Clamp01((currentPos.y - voxStartFadeHeight) / (musicMaxHeight - groundHeight))));
                 if(currentPos.y >= groundHeight + upperFloorHeight)
                 {
                     currentPos.y = groundHeight + upperFloorHeight;

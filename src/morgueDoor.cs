@@ -59,8 +59,10 @@ public class morgueDoor : MonoBehaviour {
 		if (myEventTrigger != null)
 			myEventTrigger.enabled = true;
 		myAnimator.SetBool ("open", false);
+		rotatedSoFar = 0;
 		Quaternion currentRot = transform.localRotation;
 		Vector3 eulerAngles = currentRot.eulerAngles;
+		eulerAngles.y = initialRotation;
 		currentRot.eulerAngles = eulerAngles;
 		transform.localRotation = currentRot;
 		foreach (entitiesToShowClass e in entitiesToShow) {

@@ -69,7 +69,7 @@ public class showReturnToMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops auto-walk when the gaze leaves.
+	/// Stops auto-walk and clears the menu-drawn flag when the gaze leaves.
 	/// </summary>
 	public void endLooking()
 	{
@@ -77,5 +77,6 @@ public class showReturnToMenu : MonoBehaviour {
 		doStuff = true;
 		showButton = false;
 		playerMoveScript.autoWalk = false;
+		playerMoveScript.menuDraw = false;
 	}
 }

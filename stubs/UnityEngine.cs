@@ -145,6 +145,10 @@ namespace UnityEngine {
                 Engine.routines.Add(new Engine.Routine { owner = this, routine = routine, frame = Engine.frame });
             }
         }
+
+        public void StopAllCoroutines() {
+            Engine.routines.RemoveAll(r => r.owner == this);
+        }
     }
 
     public class Renderer : Component {

@@ -134,6 +134,7 @@ public class MenuJobTests {
         Assert.True(Play.Move.menuDraw);
         play.Do("gaze");
         Assert.False(Play.Move.autoWalk);
+        Assert.False(Play.Move.menuDraw);
     }
 
     [Fact]

@@ -89,6 +89,12 @@ public class WalkJobTests {
         Assert.Equal("buttonDark", MainTexture("CallButton").name);
         Assert.Equal(0.3f, Play.Get<Renderer>("DownLight").material.GetColor("_Color").r);
         Assert.StartsWith("error", play.Do("gaze CallButton"));
+
+        // Pressed inside while the doors are still opening, they turn back and close.
+        play = new Play().StartGame();
+        play.Do("gaze CallButton", "click", "wait 2.2", "gaze InsideButton", "click", "wait 0.6");
+        Assert.Equal(-0.5f, Play.Find("LiftDoorLeft").transform.position.x);
+        Assert.False(Play.Get<liftDoors>("LiftDoorLeft").doorOpen);
     }
 
     [Fact]
@@ -209,10 +215,13 @@ public class WalkJobTests {
         Assert.Equal(0f, Play.Find("LiftCar").transform.position.y);
 
         generalScript.enableSection(2, true);
-        play.Do("wait 0.1", "gaze MorgueDoor2", "click");
+        play.Do("wait 0.1", "gaze MorgueDoor2", "click", "wait 2.5");
         Play.Get<morgueDoor>("MorgueDoor2").resetScript();
         Assert.True(Play.Get<EventTrigger>("MorgueDoor2").enabled);
         Assert.False(Play.Get<Animator>("MorgueDoor2").GetBool("open"));
         Assert.True(Play.Find("Corpse2").activeSelf && Play.Find("Sheet2").activeSelf);
+        Assert.Equal(0f, Play.Find("MorgueDoor2").transform.rotation.eulerAngles.y, 2);
+        play.Do("gaze MorgueDoor2", "click", "wait 1");
+        Assert.InRange(Play.Find("MorgueDoor2").transform.rotation.eulerAngles.y, 295f, 305f);
     }
 }
