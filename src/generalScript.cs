@@ -63,8 +63,8 @@ public class generalScript : MonoBehaviour {
 		// Requires exactly one object tagged "Player" carrying CardboardMove, GvrHead, Camera,
 		// CharacterController and child objects named LeftEye, RightEye, GvrReticle and
 		// CrucifixBase, or the lookups below throw.
-		GameObject camera1 = GameObject.FindGameObjectWithTag("Player");
-		playerMoveScript = camera1.GetComponent<CardboardMove>();
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		playerMoveScript = player.GetComponent<CardboardMove>();
         section4Particles.SetActive(false);
         section2.SetActive(false);
         section3.SetActive(false);
@@ -72,19 +72,19 @@ public class generalScript : MonoBehaviour {
         // Every static helper goes through this reference, so they only work after Start has run
         // on this instance.
         me = this;
-        playerHead = camera1.GetComponent<GvrHead>();
-		playerTransform = camera1.transform;
+        playerHead = player.GetComponent<GvrHead>();
+		playerTransform = player.transform;
 		menuTransform = startPositions.transform.Find ("menuPosition");
 		gameTransform = startPositions.transform.Find ("gamePosition");
 		creditsTransform = startPositions.transform.Find ("creditsRoomPosition");
-		playerCamera = camera1.GetComponent<Camera>();
-		GameObject leftEye = camera1.transform.Find ("LeftEye").gameObject;
-		GameObject rightEye = camera1.transform.Find ("RightEye").gameObject;
+		playerCamera = player.GetComponent<Camera>();
+		GameObject leftEye = player.transform.Find ("LeftEye").gameObject;
+		GameObject rightEye = player.transform.Find ("RightEye").gameObject;
 		leftEyeCamera = leftEye.GetComponent<Camera>();
 		rightEyeCamera = rightEye.GetComponent<Camera>();
-		playerController = camera1.GetComponent<CharacterController>();
-		reticleObject = camera1.transform.Find ("GvrReticle").gameObject;
-		crucifixObject = camera1.transform.Find ("CrucifixBase").gameObject;
+		playerController = player.GetComponent<CharacterController>();
+		reticleObject = player.transform.Find ("GvrReticle").gameObject;
+		crucifixObject = player.transform.Find ("CrucifixBase").gameObject;
         Renderer fadePlane = cameraFadePlane.GetComponent<Renderer>();
         // Renderer.material returns a per-renderer instance, so fading its alpha does not touch
         // the shared asset.
@@ -127,9 +127,9 @@ public class generalScript : MonoBehaviour {
     /// </summary>
     private void setCrucifixLayer(int layer) {
 
-		foreach(Transform parentTransform in crucifixObject.GetComponentsInChildren<Transform>(true)) {// true includes inactive items
+		foreach(Transform childTransform in crucifixObject.GetComponentsInChildren<Transform>(true)) {// true includes inactive items
 
-			parentTransform.gameObject.layer = layer;
+			childTransform.gameObject.layer = layer;
 		}
 
 	}
@@ -734,8 +734,8 @@ public class generalScript : MonoBehaviour {
     public void doResetGame() {
         
         timer = 0.0f;
-        AudioSource[] audioes = FindObjectsOfType<AudioSource>();
-        foreach (AudioSource audio in audioes) {
+        AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
+        foreach (AudioSource audio in audioSources) {
             audio.Stop();
         }
 

@@ -28,8 +28,8 @@ public class liftTrigger : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		GameObject playerController = GameObject.FindGameObjectWithTag("Player");
-        playerMove = playerController.GetComponent<CardboardMove>();
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+        playerMove = player.GetComponent<CardboardMove>();
 
 		offColor = new Color(0.0f, 0.0f, 0.0f);
 		// Values above 1 make the button's emission glow brighter than plain white.

@@ -8,7 +8,7 @@ public class returnToMenu : MonoBehaviour {
 	private Material myMaterial;
 	public crucifixDraw crucifixScript;
 
-	private bool doStuff;
+	private bool fading;
 	private float timer;
 	private bool showButton;
 
@@ -58,7 +58,7 @@ public class returnToMenu : MonoBehaviour {
 						}
 		
 						showTrigger = true;
-						doStuff = true;
+						fading = true;
 						playerMoveScript.menuDraw = true;
 						timer = 0;
 				}
@@ -68,7 +68,7 @@ public class returnToMenu : MonoBehaviour {
 				// clicked while it fades out.
 				if (showTrigger == true && showButton == true) {
 						showTrigger = false;
-						doStuff = true;
+						fading = true;
 						myCollider.enabled = false;
 						timer = 0;
 						playerMoveScript.menuDraw = false;
@@ -92,7 +92,7 @@ public class returnToMenu : MonoBehaviour {
 			}
 
 
-			if(doStuff == true)
+			if(fading == true)
 			{
 				Color emisColor = myMaterial.GetColor ("_Color");
 
@@ -100,7 +100,7 @@ public class returnToMenu : MonoBehaviour {
 				{
 					timer = displayTime;
 					emisColor.a = 1f;
-					doStuff = false;
+					fading = false;
 				}else{
 					timer += Time.deltaTime;
 					if(timer >= displayTime)
@@ -114,7 +114,7 @@ public class returnToMenu : MonoBehaviour {
 			}
 
 		}else{
-			if(doStuff == true)
+			if(fading == true)
 			{
 				Color emisColor = myMaterial.GetColor ("_Color");
 				
@@ -123,7 +123,7 @@ public class returnToMenu : MonoBehaviour {
 					timer = unDrawTime;
 
 					emisColor.a = 0;
-					doStuff = false;
+					fading = false;
 				}else{
 					timer += Time.deltaTime;
 					if(timer >= unDrawTime)

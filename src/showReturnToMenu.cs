@@ -12,7 +12,7 @@ public class showReturnToMenu : MonoBehaviour {
 
 	public float displayTime = 2f;
 
-	private bool doStuff;
+	private bool fading;
 
 	private CardboardMove playerMoveScript;
 
@@ -32,7 +32,7 @@ public class showReturnToMenu : MonoBehaviour {
 	{
 		if(showButton == true)
 		{
-			if(doStuff == true)
+			if(fading == true)
 			{
 				Color emisColor = myMaterial.GetColor ("_Color");
 				
@@ -40,7 +40,7 @@ public class showReturnToMenu : MonoBehaviour {
 				{
 					timer = displayTime;
 					emisColor.a = 1f;
-					doStuff = false;
+					fading = false;
 				}else{
 					timer += Time.deltaTime;
 					if(timer >= displayTime)
@@ -63,7 +63,7 @@ public class showReturnToMenu : MonoBehaviour {
 	public void startLooking()
 	{
 		timer = 0;
-		doStuff = true;
+		fading = true;
 		showButton = true;
 		playerMoveScript.menuDraw = true;
 	}
@@ -74,7 +74,7 @@ public class showReturnToMenu : MonoBehaviour {
 	public void endLooking()
 	{
 		timer = 0;
-		doStuff = true;
+		fading = true;
 		showButton = false;
 		playerMoveScript.autoWalk = false;
 		playerMoveScript.menuDraw = false;
