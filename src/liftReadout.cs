@@ -33,7 +33,7 @@ public class liftReadout : MonoBehaviour {
         }
         // Index is (length - 1) times the fraction, truncated. Example: 5 textures at 0.6 gives
         // (int)2.4 = 2; only a fraction of exactly 1 reaches the last texture.
-        imageToUse = (int)((float)(readoutTextures.Length - 1) * imageRangeNormalized);
+        imageToUse = (int)((readoutTextures.Length - 1) * imageRangeNormalized);
 	}
     
     public void resetScript()

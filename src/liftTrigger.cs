@@ -112,9 +112,8 @@ public class liftTrigger : MonoBehaviour {
             DynamicGI.UpdateMaterials(liftButtonRenderer);
             DynamicGI.UpdateEnvironment();
 			playerMove.autoWalk = false;
-			Collider col  = this.gameObject.GetComponent<Collider>();
 			// The button's collider is turned off so it cannot be pressed again during the ride.
-			col.enabled = false;
+			this.gameObject.GetComponent<Collider>().enabled = false;
 		}
 	}
 
@@ -133,8 +132,7 @@ public class liftTrigger : MonoBehaviour {
 	        if(lift_state == lift_states.idle)
 	        {
 				playerMove.autoWalk = false;
-				Collider col  = this.gameObject.GetComponent<Collider>();
-				col.enabled = false;
+				this.gameObject.GetComponent<Collider>().enabled = false;
 			}
 	    }
 	}

@@ -107,7 +107,7 @@ public class returnToMenu : MonoBehaviour {
 					{
 						timer = displayTime;
 					}
-					emisColor.a = (float)timer/ (float)displayTime;
+					emisColor.a = timer / displayTime;
 				}
 
 				myMaterial.SetColor("_Color", emisColor);
@@ -130,7 +130,7 @@ public class returnToMenu : MonoBehaviour {
 					{
 						timer = unDrawTime;
 					}
-					emisColor.a = 1 - ((float)timer/ (float)unDrawTime);
+					emisColor.a = 1 - (timer / unDrawTime);
 				}
 				
 				myMaterial.SetColor("_Color", emisColor);

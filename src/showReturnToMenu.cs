@@ -48,7 +48,7 @@ public class showReturnToMenu : MonoBehaviour {
 						timer = displayTime;
 					}
 					// The fade-in is linear: displayTime 2 and timer 0.5 give alpha 0.25.
-					emisColor.a = (float)timer/ (float)displayTime;
+					emisColor.a = timer / displayTime;
 				}
 				
 				myMaterial.SetColor("_Color", emisColor);
