@@ -58,7 +58,7 @@ public class GameScene {
     }
 
     static menuItemGrow menuItem(string name, GameObject parent, float x, float y, crucifixDraw crucifix, Action<menuFunctions> onClick) {
-        GameObject o = visual(name, parent, x, y, 4, new Color(1, 1, 1), UILayer);
+        GameObject o = visual(name, parent, x, y, 4, Color.white, UILayer);
         menuItemGrow item = o.AddComponent<menuItemGrow>();
         item.crucifixScript = crucifix;
         menuFunctions functions = onClick == null ? null : o.AddComponent<menuFunctions>();
@@ -133,11 +133,11 @@ public class GameScene {
             eye.AddComponent<Colorful.Glitch>().enabled = false;
             blooms[i] = eye.AddComponent<BloomOptimized>();
         }
-        visual("GvrReticle", player, 0, 0, 1, new Color(1, 1, 1), UILayer);
+        visual("GvrReticle", player, 0, 0, 1, Color.white, UILayer);
         GameObject crucifixBase = visual("CrucifixBase", player, 0, -0.3f, 0.6f, new Color(0.7f, 0.1f, 0.1f), UILayer);
         crucifixDraw crucifix = crucifixBase.AddComponent<crucifixDraw>();
         visual("CrucifixGlow", crucifixBase, 0, 0.1f, 0, new Color(1f, 0.2f, 0.2f), UILayer).SetActive(false);
-        GameObject fadePlane = visual("FadePlane", player, 0, 0, 0.3f, new Color(0, 0, 0, 1));
+        GameObject fadePlane = visual("FadePlane", player, 0, 0, 0.3f, Color.black);
         GameObject returnButton = visual("ReturnToMenuButton", player, 0, -1, 0.5f, new Color(1, 1, 1, 0));
         returnToMenu returnMenu = returnButton.AddComponent<returnToMenu>();
         returnMenu.crucifixScript = crucifix;
@@ -210,12 +210,12 @@ public class GameScene {
 
         // Section 1: a logo poster and the lift's call button; the lift itself stays outside the
         // sections, since the ride turns section 1 off.
-        visual("LogoPoster", section1, -2, 2, 3, new Color(1, 1, 1)).AddComponent<logoAnimate>().logoTextures = logoTextures;
+        visual("LogoPoster", section1, -2, 2, 3, Color.white).AddComponent<logoAnimate>().logoTextures = logoTextures;
         GameObject lift = make("LiftCar", null, 0, 0, 8);
         lift.AddComponent<Renderer>().material.SetColor("_Color", new Color(0.4f, 0.4f, 0.4f));
         liftDoors leftDoor = liftDoor("LiftDoorLeft", lift, -0.5f, liftDoors.doorDirections.negative);
         liftDoors rightDoor = liftDoor("LiftDoorRight", lift, 0.5f, liftDoors.doorDirections.positive);
-        GameObject callButtonObject = visual("CallButton", section1, 1.5f, 1, 6, new Color(1, 1, 1));
+        GameObject callButtonObject = visual("CallButton", section1, 1.5f, 1, 6, Color.white);
         liftButton callButton = callButtonObject.AddComponent<liftButton>();
         callButtonObject.AddComponent<AudioSource>();
         gazeTarget(callButtonObject, callButton.pointerEnter, callButton.pointerLeft, callButton.pointerClick);
@@ -264,7 +264,7 @@ public class GameScene {
         trigger.liftButton = insideButton;
         liftMove liftMover = lift.AddComponent<liftMove>();
         trigger.liftScript = liftMover;
-        liftReadout readout = visual("LiftReadout", lift, 0, 2.2f, -1.4f, new Color(1, 1, 1)).AddComponent<liftReadout>();
+        liftReadout readout = visual("LiftReadout", lift, 0, 2.2f, -1.4f, Color.white).AddComponent<liftReadout>();
         readout.readoutTextures = readoutTextures;
         liftMover.displayScreen = readout;
         liftMover.playerStopper = stopObject;

@@ -31,7 +31,7 @@ public class liftTrigger : MonoBehaviour {
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
         playerMove = player.GetComponent<CardboardMove>();
 
-		offColor = new Color(0.0f, 0.0f, 0.0f);
+		offColor = Color.black;
 		// Values above 1 make the button's emission glow brighter than plain white.
 		onColor = new Color(1.2f, 1.2f, 1.2f);
 		liftButtonRenderer = this.liftButton.GetComponent<Renderer>();

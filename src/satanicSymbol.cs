@@ -26,7 +26,7 @@ public class satanicSymbol : MonoBehaviour {
 		
 		myRend.material = myMaterial;
 
-		origColor = new Color (1, 1, 1, 1);
+		origColor = Color.white;
 				
 		emisColor = origColor;
 		
