@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>Jobs 11-22: the walk through the sections, the lift, doors, music and lights.</summary>
-public class WalkJobTests {
+/// <summary>The walk through the sections, the lift, doors, music and lights.</summary>
+public class WalkTests {
 
     static Texture MainTexture(string name) { return Play.Get<Renderer>(name).material.GetTexture("_MainTex"); }
 

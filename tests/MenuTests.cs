@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-10: the menu, the intro, credits, quitting, returning and resetting.</summary>
-public class MenuJobTests {
+/// <summary>The menu, the intro, credits, quitting, returning and resetting.</summary>
+public class MenuTests {
 
     static bool Glitch(string eye) { return Play.Get<Colorful.Glitch>(eye).enabled; }
 
